@@ -65,9 +65,10 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Host
 
         protected override IModuleCatalog CreateModuleCatalog()
         {
-            // The relative path resolves against the current working directory, not the executable
-            // folder. Step modules are discovered from the DLLs placed there.
-            var ModuleCatalog = new DirectoryModuleCatalog() { ModulePath = @".\Modules" };
+            // Step modules are discovered from the DLLs in the Modules folder beside the executable,
+            // whatever the working directory. The shell's own module is added first.
+            var ModuleCatalog = new DirectoryModuleCatalog() { ModulePath = AppDomain.CurrentDomain.BaseDirectory + "Modules" };
+            ModuleCatalog.AddModule(typeof(Step3.ShellModule));
             return ModuleCatalog;
         }
 

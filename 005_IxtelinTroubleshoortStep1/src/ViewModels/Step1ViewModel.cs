@@ -53,6 +53,9 @@ namespace Ixtelin.Troubleshoort.Step1.ViewModels
 
         private void StartStep2()
         {
+            // Recorded so that a restart from step 2 resumes at the step after it.
+            AppSettings.Instance.CurrentStepNo = 2;
+            AppSettings.Instance.StrCurrentStepNo = "Step2";
             _regionManager.RequestNavigate("MainRegion", "Step2");
         }
 

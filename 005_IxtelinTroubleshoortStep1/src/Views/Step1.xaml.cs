@@ -1,5 +1,6 @@
 using Prism.Regions;
 using Ixtelin.Welbevia.DiagnoticsTool.Common;
+using Ixtelin.Troubleshoort.Step1.ViewModels;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -15,6 +16,14 @@ namespace Ixtelin.Troubleshoort.Step1.Views
         public Step1()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Hands the picked ComboBoxItem to the view model, which switches the language.
+        /// </summary>
+        private void CmbLanguages_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            ((Step1ViewModel)DataContext).LanguageChangedCmd.Execute(cmbLanguages.SelectedItem);
         }
 
         public bool IsNavigationTarget(NavigationContext navigationContext)

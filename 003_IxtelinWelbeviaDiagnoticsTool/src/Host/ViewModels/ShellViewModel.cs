@@ -126,8 +126,8 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Host.ViewModels
         }
 
         /// <summary>
-        /// Called as each step module loads. Only the module matching the saved step triggers
-        /// navigation, the elevation check and its resources.
+        /// Called as each step module loads. Every step's resources are merged; only the module
+        /// matching the saved step triggers navigation and the elevation check.
         /// </summary>
         private void ModuleAdded(string step)
         {
@@ -137,7 +137,6 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Host.ViewModels
                 {
                     _RegionManager.RequestNavigate("MainRegion", step);
 
-                    #region "add resource for selected step"
                     // Not elevated and not already relaunched: warn and exit. If the restart flag
                     // is set, the user gets an elevation prompt instead of the warning.
                     if (!IsAdministrator && !AppSettings.Instance.IsAppRestart)
@@ -180,15 +179,16 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Host.ViewModels
                             }
                         }
                     }
-                    // Merges the step assembly's strings for the current culture. Assembly names
-                    // must follow the "Ixtelin.Welbevia.DiagnoticsTool.<step>" pattern.
-                    var uri = @"pack://application:,,,/Ixtelin.Welbevia.DiagnoticsTool." + step + ";component/Strings/StringResources." + AppSettings.Instance.CurrentAppCulture + ".xaml";
-                    ResourceDictionary resourceDictionary = new ResourceDictionary();
-                    resourceDictionary.Source = new Uri(uri, UriKind.Absolute);
-                    Application.Current.Resources.MergedDictionaries.Add(resourceDictionary);
-                    #endregion
-
                 }
+
+                #region "add resource for selected step"
+                // Merges the step assembly's strings for the current culture. Assembly names
+                // must follow the "Ixtelin.Welbevia.DiagnoticsTool.<step>" pattern.
+                var uri = @"pack://application:,,,/Ixtelin.Welbevia.DiagnoticsTool." + step + ";component/Strings/StringResources." + AppSettings.Instance.CurrentAppCulture + ".xaml";
+                ResourceDictionary resourceDictionary = new ResourceDictionary();
+                resourceDictionary.Source = new Uri(uri, UriKind.Absolute);
+                Application.Current.Resources.MergedDictionaries.Add(resourceDictionary);
+                #endregion
             }
             catch (Exception exp)
             {
@@ -239,9 +239,11 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Host.ViewModels
                             resourceDictionary.Source = new Uri(uri, UriKind.Absolute);
                             Application.Current.Resources.MergedDictionaries.Add(resourceDictionary);
                         }
-                        AppSettings.Instance.CurrentAppCulture = strLanguage;
                     }
                 }
+                // Set after the loop: RemovePreviousDictionary finds each DLL's old table by the
+                // culture it was loaded in.
+                AppSettings.Instance.CurrentAppCulture = strLanguage;
             }
             catch (Exception exp)
             {

@@ -8,15 +8,10 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Common
     /// </summary>
     public static class ExceptionLogging
     {
-        private static readonly object LogLock = new object();
-
         public static void WriteLogText(string text)
         {
-            lock (LogLock)
-            {
-                File.AppendAllText(AppDomain.CurrentDomain.BaseDirectory + "Log.txt",
-                    $"{DateTime.Now:yyyy-MM-dd HH:mm:ss} {text}{Environment.NewLine}");
-            }
+            File.AppendAllText(AppDomain.CurrentDomain.BaseDirectory + "Log.txt",
+                $"{DateTime.Now:yyyy-MM-dd HH:mm:ss} {text}{Environment.NewLine}");
         }
 
         public static void SendErrorToText(this Exception ex)

@@ -40,13 +40,10 @@ namespace Prism.Regions
 
     public class NavigationResult
     {
-        public NavigationResult(NavigationContext context, bool result)
+        public NavigationResult(bool result)
         {
-            Context = context;
             Result = result;
         }
-
-        public NavigationContext Context { get; }
 
         /// <summary>False when the region or the view was not found.</summary>
         public bool Result { get; }
@@ -115,7 +112,7 @@ namespace Prism.Regions
             var context = new NavigationContext(source);
             if (!Regions.TryGetValue(regionName, out var region) || !_container.IsRegistered(typeof(object), source))
             {
-                navigationCallback(new NavigationResult(context, false));
+                navigationCallback(new NavigationResult(false));
                 return;
             }
             var key = regionName + "/" + source;
@@ -133,7 +130,7 @@ namespace Prism.Regions
             {
                 aware.OnNavigatedTo(context);
             }
-            navigationCallback(new NavigationResult(context, true));
+            navigationCallback(new NavigationResult(true));
         }
 
         // The view and its view model, where they take part in navigation.

@@ -71,7 +71,7 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Step6.ViewModels
 
         /// <summary>
         /// This is async void because it is a command handler. Nothing awaits it, so exceptions are
-        /// caught and logged here.
+        /// caught and logged here, and shown as the error panel with Retry.
         /// </summary>
         private async void onFeedbackClickAsync(object obj)
         {
@@ -121,6 +121,7 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Step6.ViewModels
             catch (Exception e)
             {
                 ExceptionLogging.SendErrorToText(e);
+                Application.Current.Dispatcher.Invoke(() => { BusyIconVisibility = Visibility.Collapsed; FeedbackError = Visibility.Visible; });
             }
         }
 

@@ -31,8 +31,8 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Step2.ViewModels
                 AppSettings.Instance.CurrentStepNo++;
                 AppSettings.Instance.StrCurrentStepNo = $"Step{AppSettings.Instance.CurrentStepNo}";
                 AppSettings.Instance.IsAppRestart = true;
-                // SaveAppSettings catches its own errors, so the reboot still happens even if the
-                // file was not written.
+                // SaveAppSettings logs and rethrows its errors, so there is no reboot if the file
+                // was not written.
                 SaveAppSettings();
                 ExceptionLogging.WriteLogText("Restart Triggered");
                 // Must stay last: "/r /t 0" reboots with no delay, so anything after it may never
@@ -57,6 +57,7 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Step2.ViewModels
             catch (Exception ex)
             {
                 ExceptionLogging.SendErrorToText(ex);
+                throw;
             }
         }
 

@@ -42,7 +42,7 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Host.ViewModels
 
                 //Window Bindings           
                 this.CurrentWindowState = System.Windows.WindowState.Normal;
-                this.MaximizedWindowIcon = @"\Images\restore_window_icon.png";
+                this.MaximizedWindowIcon = @"\Images\maximize_window_icon.png";
 
                 //Commands
                 MinimizeWindowCommand = new DelegateCommand(onWindowMinimize);

@@ -68,7 +68,7 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Host
             // Step modules are discovered from the DLLs in the Modules folder beside the executable,
             // whatever the working directory. The shell's own module is added first.
             var ModuleCatalog = new DirectoryModuleCatalog() { ModulePath = AppDomain.CurrentDomain.BaseDirectory + "Modules" };
-            ModuleCatalog.AddModule(typeof(Step3.ShellModule));
+            ModuleCatalog.AddModule(typeof(ShellModule));
             return ModuleCatalog;
         }
 

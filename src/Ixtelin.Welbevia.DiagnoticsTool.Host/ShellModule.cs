@@ -12,7 +12,7 @@ using System.Windows;
 using Unity;
 using System.Windows.Controls;
 
-namespace Ixtelin.Welbevia.DiagnoticsTool.Step3
+namespace Ixtelin.Welbevia.DiagnoticsTool.Host
 {
     /// <summary>
     /// Prism module that only registers the notification dialog; the injected services are stored

@@ -8,7 +8,6 @@ using Prism.Unity;
 using Ixtelin.Welbevia.DiagnoticsTool.Common;
 using Ixtelin.Welbevia.DiagnoticsTool.Host.Views;
 using System.Windows;
-using System.IO;
 
 namespace Ixtelin.Welbevia.DiagnoticsTool.Host
 {
@@ -36,10 +35,10 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Host
             base.OnExit(e);
             // Settings are written after base.OnExit, so they include changes made during
             // shutdown, such as the cleared restart flag.
-            SafeAppSettings();
+            SaveAppSettings();
         }
 
-        private void SafeAppSettings()
+        private void SaveAppSettings()
         {
             // write string to file
             var appsSetting = JsonConvert.SerializeObject(AppSettings.Instance, Formatting.Indented);

@@ -48,8 +48,7 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Step3
             }
             // Published after registration, so subscribers receive "Step3" only once its view and
             // dialog can be resolved.
-            var publisher = _ea.GetEvent<UnityModuleAddedEvent>();
-            publisher.Publish("Step3");
+            _ea.GetEvent<UnityModuleAddedEvent>().Publish("Step3");
         }
     }
 }

@@ -261,8 +261,7 @@ namespace Ixtelin.Welbevia.DiagnoticsTool.Host.ViewModels
             try
             {
                 var resourceFile = @"pack://application:,,,/" + resourceURI + ";component/Strings/StringResources." + AppSettings.Instance.CurrentAppCulture + ".xaml";
-                ResourceDictionary resourceDictionary = new ResourceDictionary();
-                resourceDictionary = Application.Current.Resources.MergedDictionaries.Where<ResourceDictionary>(p => p.Source != null && p.Source.AbsoluteUri.ToString().Contains(resourceFile)).FirstOrDefault();
+                var resourceDictionary = Application.Current.Resources.MergedDictionaries.Where<ResourceDictionary>(p => p.Source != null && p.Source.AbsoluteUri.Contains(resourceFile)).FirstOrDefault();
                 if (resourceDictionary != null)
                     if (Application.Current.Resources.MergedDictionaries.Contains(resourceDictionary))
                     {

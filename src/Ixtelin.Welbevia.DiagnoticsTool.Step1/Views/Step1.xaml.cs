@@ -50,7 +50,6 @@ namespace Ixtelin.Troubleshoort.Step1.Views
             // instead.
             Application.Current.Resources.MergedDictionaries.RemoveAt(0);
 
-            string culturestr = System.Threading.Thread.CurrentThread.CurrentCulture.DisplayName;
             string uristr = @"pack://application:,,,/Ixtelin.Troubleshoort.Step1;component/Strings/StringResources."
                           + Ixtelin.Welbevia.DiagnoticsTool.Common.AppSettings.Instance.CurrentAppCulture + ".xaml";
 
